@@ -4,10 +4,12 @@ using GoogleMobileAds.Api;
 public class AdmobManager : MonoBehaviour {
 	
 	private InterstitialAd interstitial;
+	private BannerView banner;
 	private AdRequest request;
 	private GameManager manager;
 	
 	private string interstitialAdUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+	private string bannerAdUnitId = "YOUR_BANNER_AD_UNIT_ID";
 	
 	private int i = 0;
 	
@@ -19,10 +21,16 @@ public class AdmobManager : MonoBehaviour {
 			request = new AdRequest.Builder().Build();
 			interstitial = new InterstitialAd(interstitialAdUnitId);
 			interstitial.LoadAd(request);
+			banner = new BannerView(bannerAdUnitId, AdSize.Banner, AdPosition.Bottom);
+			banner.LoadAd(request);
 		}
 	}
 	
 	public void SetBannerVisible(bool isVisible) {
+		if (banner != null && !manager.GetUserPlayerPrefs().isNoAdsEnabled()) {
+			if (isVisible) banner.Show();
+			else banner.Hide();
+		}
 	}
 	
 	public void ShowInterstitial() {
@@ -49,6 +57,9 @@ public class AdmobManager : MonoBehaviour {
 	public void DestroyAds() {
 		if (interstitial != null) {
 			interstitial.Destroy();
+		}
+		if (banner != null) {
+			banner.Destroy();
 		}
 	}
 }

@@ -43,7 +43,7 @@ public class ConfigPlayerPrefs : MonoBehaviour {
 	};
 	
 	public string fileName = "properties";
-	private string externalFile = string.Empty;
+	public string externalFile = "https://config.example/Dynamic%20Values/Android/Infiltrate_Android_Properties.txt";
 	
 	public ConfigPlayerPrefs() {
 	}
@@ -146,10 +146,6 @@ public class ConfigPlayerPrefs : MonoBehaviour {
 	
 	public float GetHackedRate() {
 		return (((float) PlayerPrefs.GetInt(hackedRate_x100)) / 100);
-	}
-	
-	void Awake () {
-		externalFile = "https://config.example/Dynamic%20Values/Android/Infiltrate_Android_Properties.txt";
 	}
 	
 	/// <summary>

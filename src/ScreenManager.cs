@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using System.Collections;
+
+/// <summary>
+/// One per scene, found by name: fades its full-screen image in at scene start and out before a
+/// scene change. Waits and fades run on unscaled time, so a paused scene can still be left.
+/// </summary>
+public class ScreenManager : MonoBehaviour {
+
+	public float duration;
+
+	private Image screen;
+
+	void Awake() {
+		screen = GetComponent<Image>();
+	}
+
+	void Start() {
+		screen.CrossFadeAlpha(0.0f, duration, true);
+	}
+
+	public void LoadScene(float delay, string scene) {
+		StartCoroutine(MyLoadScene(delay, scene));
+	}
+
+	private IEnumerator MyLoadScene(float delay, string scene) {
+		yield return new WaitForSecondsRealtime(delay);
+		screen.CrossFadeAlpha(1.0f, duration, true);
+		yield return new WaitForSecondsRealtime(duration);
+		SceneManager.LoadScene(scene);
+	}
+
+	public void FadeOutIn(float delay) {
+		StartCoroutine(MyFadeOutIn(delay));
+	}
+
+	private IEnumerator MyFadeOutIn(float delay) {
+		yield return new WaitForSecondsRealtime(delay);
+		screen.CrossFadeAlpha(1.0f, duration, true);
+		yield return new WaitForSecondsRealtime(duration);
+		screen.CrossFadeAlpha(0.0f, duration, true);
+	}
+}
