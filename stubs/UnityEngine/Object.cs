@@ -33,7 +33,7 @@ namespace UnityEngine {
 				if (pair.Key is Component from && !(from is Transform)) {
 					for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType) {
 						foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-							if (!f.IsNotSerialized) f.SetValue(pair.Value, Remap(f.GetValue(from), map));
+							if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(pair.Value, Remap(f.GetValue(from), map));
 						}
 					}
 				}
