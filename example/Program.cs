@@ -46,11 +46,12 @@ public static class Program {
 			else target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
 			break;
 		case "look":
-			Console.WriteLine("Scene " + Player.scene);
+			Vector3 view = Camera.main.transform.position;
+			Console.WriteLine("Scene " + Player.scene + ", camera at " + view);
 			foreach (GameObject o in Player.Objects.ToList()) {
 				Graphic graphic = o.GetComponent<Graphic>();
 				SpriteRenderer sprite = o.GetComponent<SpriteRenderer>();
-				if (graphic != null || sprite != null && sprite.enabled) {
+				if (graphic != null || sprite != null && sprite.isVisible) {
 					string text = o.GetComponent<Text>() == null ? "" : " \"" + o.GetComponent<Text>().text + "\"";
 					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at {1} alpha {2:0.00}{3}", o.name, o.transform.position, graphic != null ? graphic.alpha : sprite.color.a, text));
 				}
@@ -113,7 +114,7 @@ public static class Scenes {
 	private static GameObject Particle(string name, GameObject parent, string tag) {
 		GameObject o = Box(name, parent, 0.15f, 0.15f, tag);
 		o.AddComponent<Rigidbody2D>();
-		o.AddComponent<Particle>().force = 3;
+		o.AddComponent<Particle>().force = 150;
 		return o;
 	}
 

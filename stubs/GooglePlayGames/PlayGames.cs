@@ -64,17 +64,21 @@ namespace GooglePlayGames {
 		}
 
 		/// <summary>
-		/// Kept lines: "leaderboard ID SCORE" and "achievement ID PROGRESS".
+		/// Kept lines, "leaderboard ID SCORE" and "achievement ID PROGRESS"; the highest of each ID
+		/// counts.
 		/// </summary>
 		private static Dictionary<string, double> Kept() {
-			return File.Exists(FilePath) ? File.ReadAllLines(FilePath).ToDictionary(l => l.Substring(0, l.LastIndexOf(' ')), l => double.Parse(l.Substring(l.LastIndexOf(' ') + 1))) : new Dictionary<string, double>();
+			var kept = new Dictionary<string, double>();
+			foreach (string line in File.Exists(FilePath) ? File.ReadAllLines(FilePath) : new string[0]) {
+				string key = line.Substring(0, line.LastIndexOf(' '));
+				kept[key] = Math.Max(double.Parse(line.Substring(key.Length + 1)), kept.GetValueOrDefault(key));
+			}
+			return kept;
 		}
 
 		private static void Keep(string key, double value) {
-			Dictionary<string, double> kept = Kept();
-			kept[key] = Math.Max(value, kept.GetValueOrDefault(key));
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllLines(FilePath, kept.Select(p => p.Key + " " + p.Value));
+			File.AppendAllText(FilePath, key + " " + value + "\n");
 		}
 
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration) {

@@ -14,8 +14,14 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Behaviour {
+		/// <summary>
+		/// Enabled, active and within the main camera's view, 3 units to each side and 5 up and down.
+		/// </summary>
 		public bool isVisible {
-			get { return enabled && gameObject.activeInHierarchy; }
+			get {
+				Vector3 at = transform.position, view = Camera.main.transform.position;
+				return enabled && gameObject.activeInHierarchy && Math.Abs(at.x - view.x) <= 3 && Math.Abs(at.y - view.y) <= 5;
+			}
 		}
 	}
 
@@ -62,14 +68,15 @@ namespace UnityEngine {
 	}
 
 	/// <summary>
-	/// Moves by its velocity each fixed step, with no gravity; a force is added to the velocity.
+	/// Moves by its velocity each fixed step, with no gravity; a force adds one fixed step's worth
+	/// of velocity to a body of mass 1.
 	/// </summary>
 	public class Rigidbody2D : Component {
 		public bool isKinematic;
 		internal Vector2 velocity;
 
 		public void AddForce(Vector2 force) {
-			velocity = new Vector2(velocity.x + force.x, velocity.y + force.y);
+			velocity = new Vector2(velocity.x + force.x * Player.Step, velocity.y + force.y * Player.Step);
 		}
 	}
 }

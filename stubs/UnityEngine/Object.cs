@@ -220,7 +220,7 @@ namespace UnityEngine {
 		/// Runs to the first yield at once, then on later frames.
 		/// </summary>
 		public void StartCoroutine(System.Collections.IEnumerator routine) {
-			if (routine.MoveNext()) Player.coroutines.Add((this, routine));
+			if (Player.Next(routine)) Player.coroutines.Add((this, routine));
 		}
 	}
 

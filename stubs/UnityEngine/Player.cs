@@ -154,7 +154,7 @@ namespace UnityEngine {
 				bool ready = wait is WaitForSeconds w ? time >= w.due
 					: wait is WaitForSecondsRealtime r ? unscaledTime >= r.due
 					: !(wait is WWW www) || www.isDone;
-				if (ready && !coroutine.owner.destroyed && !coroutine.routine.MoveNext()) coroutines.Remove(coroutine);
+				if (ready && !coroutine.owner.destroyed && !Next(coroutine.routine)) coroutines.Remove(coroutine);
 			}
 			Input.Clear();
 			Sweep();
@@ -162,6 +162,18 @@ namespace UnityEngine {
 				string name = pending;
 				pending = null;
 				Load(name);
+			}
+		}
+
+		/// <summary>
+		/// Steps a coroutine; one that throws is printed and ended, as in the engine.
+		/// </summary>
+		internal static bool Next(IEnumerator routine) {
+			try {
+				return routine.MoveNext();
+			} catch (Exception e) {
+				Console.WriteLine("Exception: " + e);
+				return false;
 			}
 		}
 
