@@ -78,9 +78,11 @@ public abstract class GameTest {
 	/// <summary>
 	/// Puts a live obstacle, or an object with the tag, where the character is.
 	/// </summary>
-	protected static void Hit(string tag = "obstacle") {
-		Player.Objects.First(o => o.CompareTag(tag) && (tag != "obstacle" || !o.transform.parent.CompareTag("fake"))).transform.position = Find("Character").transform.position;
+	protected static GameObject Hit(string tag = "obstacle") {
+		GameObject hit = Player.Objects.First(o => o.CompareTag(tag) && (tag != "obstacle" || !o.transform.parent.CompareTag("fake")));
+		hit.transform.position = Find("Character").transform.position;
 		Play("wait 0.04");
+		return hit;
 	}
 
 	protected static bool Alive() {

@@ -122,6 +122,21 @@ public class PlayTests : GameTest {
 	}
 
 	[Fact]
+	public void ABoostSkipsALineAndAShotBreaksItsHeadAndKills() {
+		Config("version=2\npowerUpPerCentChance=100");
+		Endless();
+		GameObject boost = Hit("doubleJump");
+		Play("tap", "wait 0.5");
+		Assert.Equal("2", TextOf("Score"));
+		Assert.True(boost == null);
+		Play("wait 2");
+		int heads = Player.Objects.Count(o => o.GetComponent<ShockHead>() != null);
+		Hit("projectile");
+		Assert.False(Alive());
+		Assert.Equal(heads - 1, Player.Objects.Count(o => o.GetComponent<ShockHead>() != null));
+	}
+
+	[Fact]
 	public void AGapKillsOnlyWhileItsAlphaIsAboveTheLimitAndThenStops() {
 		Endless();
 		GameObject gap = Player.Objects.First(o => o.CompareTag("gap"));
