@@ -51,9 +51,11 @@ public static class Program {
 			foreach (GameObject o in Player.Objects.ToList()) {
 				Graphic graphic = o.GetComponent<Graphic>();
 				SpriteRenderer sprite = o.GetComponent<SpriteRenderer>();
-				if (graphic != null || sprite != null && sprite.isVisible) {
+				Vector3 at = o.transform.position;
+				// A sprite shows within the camera's view, 3 units to each side and 5 up and down.
+				if (graphic != null || sprite != null && sprite.isVisible && Math.Abs(at.x - view.x) <= 3 && Math.Abs(at.y - view.y) <= 5) {
 					string text = o.GetComponent<Text>() == null ? "" : " \"" + o.GetComponent<Text>().text + "\"";
-					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at {1} alpha {2:0.00}{3}", o.name, o.transform.position, graphic != null ? graphic.alpha : sprite.color.a, text));
+					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at {1} alpha {2:0.00}{3}", o.name, at, graphic != null ? graphic.alpha : sprite.color.a, text));
 				}
 			}
 			break;

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -180,21 +178,22 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void GameServicesSignInPostLocalBestsAndPullHigherRemoteOnes() {
-		PlayerPrefs.SetInt("endless", 3);
-		Kept("YOUR_ENDLESS_LEADERBOARD_ID", 7);
-		Kept("YOUR_ARCADE_LEADERBOARD_ID", 11);
+		PlayerPrefs.SetInt("endless", 9);
 		Menu();
-		Assert.Equal(7, PlayerPrefs.GetInt("endless"));
-		Assert.Equal(12, PlayerPrefs.GetInt("arcade"));
-		Assert.Equal(2, PlayerPrefs.GetInt("endlessUnlocked"));
-		Assert.Equal(2, Log.Split("Banner ad hidden").Length - 1);
 		GameServicesManager services = Find("GameManager").GetComponent<GameServicesManager>();
-		services.PostArcadeScore(20);
 		services.PostAchievement("YOUR_ACHIEVEMENT_ID");
 		services.OpenLeaderboards();
 		services.OpenAchievements();
-		Assert.Contains("leaderboard YOUR_ENDLESS_LEADERBOARD_ID 3", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayGames.txt")));
-		Assert.Contains("Play Games leaderboards: YOUR_ENDLESS_LEADERBOARD_ID=7 YOUR_ARCADE_LEADERBOARD_ID=20", Log);
+		Assert.Contains("Play Games leaderboards: YOUR_ARCADE_LEADERBOARD_ID=0 YOUR_ENDLESS_LEADERBOARD_ID=9", Log);
 		Assert.Contains("Play Games achievements: YOUR_ACHIEVEMENT_ID=100", Log);
+
+		Player.Reset();
+		PlayerPrefs.DeleteAll();
+		Kept("YOUR_ARCADE_LEADERBOARD_ID", 11);
+		Menu();
+		Assert.Equal(9, PlayerPrefs.GetInt("endless"));
+		Assert.Equal(12, PlayerPrefs.GetInt("arcade"));
+		Assert.Equal(2, PlayerPrefs.GetInt("endlessUnlocked"));
+		Assert.Equal(3, Log.Split("Banner ad hidden").Length - 1);
 	}
 }

@@ -77,8 +77,10 @@ namespace GooglePlayGames {
 		}
 
 		private static void Keep(string key, double value) {
+			Dictionary<string, double> kept = Kept();
+			kept[key] = Math.Max(value, kept.GetValueOrDefault(key));
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.AppendAllText(FilePath, key + " " + value + "\n");
+			File.WriteAllLines(FilePath, kept.Select(p => p.Key + " " + p.Value));
 		}
 
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration) {

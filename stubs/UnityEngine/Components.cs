@@ -14,14 +14,8 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Behaviour {
-		/// <summary>
-		/// Enabled, active and within the main camera's view, 3 units to each side and 5 up and down.
-		/// </summary>
 		public bool isVisible {
-			get {
-				Vector3 at = transform.position, view = Camera.main.transform.position;
-				return enabled && gameObject.activeInHierarchy && Math.Abs(at.x - view.x) <= 3 && Math.Abs(at.y - view.y) <= 5;
-			}
+			get { return enabled && gameObject.activeInHierarchy; }
 		}
 	}
 
