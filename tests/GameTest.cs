@@ -31,7 +31,8 @@ public abstract class GameTest {
 	/// The remote config file that the next main menu reads.
 	/// </summary>
 	protected static void Config(string text) {
-		string path = Path.GetTempFileName();
+		string path = Path.Combine(Application.persistentDataPath, "remote.txt");
+		Directory.CreateDirectory(Application.persistentDataPath);
 		File.WriteAllText(path, text);
 		Scenes.Register(new Uri(path).AbsoluteUri);
 	}

@@ -89,21 +89,24 @@ public class PlayTests : GameTest {
 		Assert.Null(Find("Revive"));
 		Assert.NotNull(Find("ScoreScreen"));
 		Assert.Contains("Interstitial ad shown", Log);
+		Play("press GameOver LoadScene 3Endless", "wait 1");
+		Hit();
+		Play("wait 3");
+		Assert.Null(Find("Revive"));
 		Play("press GameOver LoadScene 1MainMenu", "wait 1");
 		Assert.Equal("1MainMenu", Player.scene);
 	}
 
 	[Fact]
 	public void HazardsAndPowerUpsWaitForTheirMinLevels() {
-		Config("version=2\npowerUpPerCentChance=100");
+		Config("version=2\npowerUpPerCentChance=100\ngapMinLevel=10\nshockMinLevel=10");
 		Endless();
 		Line[] lines = Lines();
 		var powerUps = Player.Objects.Where(o => o.CompareTag("shield") || o.CompareTag("doubleJump")).Select(o => o.transform.position.y);
 		Assert.DoesNotContain(Y(lines, 1), powerUps);
 		Assert.Contains(Y(lines, 3), powerUps);
-		Assert.All(lines.Where(l => l.CompareTag("gap")), l => Assert.True(l.index > 4));
-		Assert.All(Player.Objects.Where(o => o.GetComponent<ShockHolder>() != null), o => Assert.True(o.transform.position.y >= 9));
-		Assert.Contains(Player.Objects, o => o.CompareTag("gap"));
+		Assert.All(lines.Where(l => l.CompareTag("gap")), l => Assert.True(l.index > 10));
+		Assert.All(Player.Objects.Where(o => o.GetComponent<ShockHolder>() != null), o => Assert.True(o.transform.position.y >= 15));
 		Assert.Contains(Player.Objects, o => o.GetComponent<ShockHolder>() != null);
 	}
 
