@@ -22,24 +22,24 @@ public class ScreenManager : MonoBehaviour {
 	}
 
 	public void LoadScene(float delay, string scene) {
-		StartCoroutine(MyLoadScene(delay, scene));
-	}
-
-	private IEnumerator MyLoadScene(float delay, string scene) {
-		yield return new WaitForSecondsRealtime(delay);
-		screen.CrossFadeAlpha(1.0f, duration, true);
-		yield return new WaitForSecondsRealtime(duration);
-		SceneManager.LoadScene(scene);
+		StartCoroutine(FadeOut(delay, scene));
 	}
 
 	public void FadeOutIn(float delay) {
-		StartCoroutine(MyFadeOutIn(delay));
+		StartCoroutine(FadeOut(delay, null));
 	}
 
-	private IEnumerator MyFadeOutIn(float delay) {
+	/// <summary>
+	/// After the delay, fades out over duration, then loads the scene, or with none fades back in.
+	/// </summary>
+	private IEnumerator FadeOut(float delay, string scene) {
 		yield return new WaitForSecondsRealtime(delay);
 		screen.CrossFadeAlpha(1.0f, duration, true);
 		yield return new WaitForSecondsRealtime(duration);
-		screen.CrossFadeAlpha(0.0f, duration, true);
+		if (scene != null) {
+			SceneManager.LoadScene(scene);
+		} else {
+			screen.CrossFadeAlpha(0.0f, duration, true);
+		}
 	}
 }
