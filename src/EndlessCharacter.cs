@@ -103,6 +103,7 @@ public class EndlessCharacter : MonoBehaviour
 		// jumps.
 		transform.DOMoveY (target.y, duration).SetEase (Ease.OutBack).OnComplete (() => {
 
+			int lastReached = reached;
 			reached = targetIndex;
 			scoreTxt.text = reached.ToString ();
 
@@ -113,8 +114,9 @@ public class EndlessCharacter : MonoBehaviour
 				cam.transform.DOMoveY(transform.position.y + 2.66f, duration);
 			}
 			
-			// A new line set every sixth landing, e.g. at 6, 12 and 18.
-			if (reached % 6 == 0) {
+			// A new line set each time reached passes a multiple of six, e.g. 6, 12 and 18, also when
+			// a double jump skips it.
+			if (reached / 6 > lastReached / 6) {
 				spawnManager.SpawnRandomLineSet();
 			}
 

@@ -126,11 +126,13 @@ public class PlayTests : GameTest {
 
 	[Fact]
 	public void ABoostSkipsALineAndAShotBreaksItsHeadAndKills() {
-		Config("version=2\npowerUpPerCentChance=100");
+		Config("version=2\npowerUpPerCentChance=100\npowerUpMinLevel=7");
 		Endless();
+		for (int i = 0; i < 5; i++) Play("tap", "wait 0.35");
 		GameObject boost = Hit("doubleJump");
 		Play("tap", "wait 0.5");
-		Assert.Equal("2", TextOf("Score"));
+		Assert.Equal("7", TextOf("Score"));
+		Assert.Equal(24, Lines().Length);
 		Assert.True(boost == null);
 		Play("wait 2");
 		int heads = Player.Objects.Count(o => o.GetComponent<ShockHead>() != null);
