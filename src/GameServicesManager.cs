@@ -48,10 +48,10 @@ public class GameServicesManager : MonoBehaviour {
 				Debug.Log (data.Valid);
 				Debug.Log (data.Id);
 				Debug.Log (data.PlayerScore);
-				Debug.Log(data.PlayerScore.userID);
-				Debug.Log(data.PlayerScore.formattedValue);
-				if (System.Int32.Parse(data.PlayerScore.formattedValue) > PlayerPrefs.GetInt("endless")) {
-					PlayerPrefs.SetInt("endless", System.Int32.Parse(data.PlayerScore.formattedValue));
+				Debug.Log(data.PlayerScore?.userID);
+				Debug.Log(data.PlayerScore?.formattedValue);
+				if (data.PlayerScore != null && data.PlayerScore.value > PlayerPrefs.GetInt("endless")) {
+					PlayerPrefs.SetInt("endless", (int)data.PlayerScore.value);
 					toBeReloaded = true;
 				}
 		});
@@ -65,12 +65,12 @@ public class GameServicesManager : MonoBehaviour {
 				Debug.Log (data.Valid);
 				Debug.Log (data.Id);
 				Debug.Log (data.PlayerScore);
-				Debug.Log(data.PlayerScore.userID);
-				Debug.Log(data.PlayerScore.formattedValue);
-				if (System.Int32.Parse(data.PlayerScore.formattedValue) > PlayerPrefs.GetInt("arcade")) {
+				Debug.Log(data.PlayerScore?.userID);
+				Debug.Log(data.PlayerScore?.formattedValue);
+				if (data.PlayerScore != null && data.PlayerScore.value > PlayerPrefs.GetInt("arcade")) {
 					// Arcade is stored one above the remote score, while endless is stored as
 					// read.
-					PlayerPrefs.SetInt("arcade", System.Int32.Parse(data.PlayerScore.formattedValue) + 1);
+					PlayerPrefs.SetInt("arcade", (int)data.PlayerScore.value + 1);
 					toBeReloaded = true;
 				}
 				// An arcade best above 10 unlocks endless; state 1 triggers the unlock animation

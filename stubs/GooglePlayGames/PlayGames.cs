@@ -34,6 +34,7 @@ namespace GooglePlayGames {
 
 	public class PlayGamesScore : IScore {
 		public string userID { get; internal set; }
+		public long value { get; internal set; }
 		public string formattedValue { get; internal set; }
 
 		public override string ToString() {
@@ -102,11 +103,12 @@ namespace GooglePlayGames {
 		}
 
 		/// <summary>
-		/// Answers the player's kept score, 0 when none was reported.
+		/// Answers the player's kept score, formatted for display, or no score when none was reported.
 		/// </summary>
 		public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback) {
-			double score = Kept().GetValueOrDefault("leaderboard " + leaderboardId);
-			callback(new LeaderboardScoreData { Valid = true, Id = leaderboardId, PlayerScore = new PlayGamesScore { userID = "player", formattedValue = score.ToString() } });
+			double score;
+			IScore player = Kept().TryGetValue("leaderboard " + leaderboardId, out score) ? new PlayGamesScore { userID = "player", value = (long)score, formattedValue = score.ToString("N0") } : null;
+			callback(new LeaderboardScoreData { Valid = true, Id = leaderboardId, PlayerScore = player });
 		}
 
 		public void ShowLeaderboardUI() {

@@ -13,6 +13,7 @@ namespace UnityEngine.SocialPlatforms {
 
 	public interface IScore {
 		string userID { get; }
+		long value { get; }
 		string formattedValue { get; }
 	}
 
