@@ -45,9 +45,6 @@ public class ConfigPlayerPrefs : MonoBehaviour {
 	public string fileName = "properties";
 	public string externalFile = "https://config.example/Dynamic%20Values/Android/Infiltrate_Android_Properties.txt";
 	
-	public ConfigPlayerPrefs() {
-	}
-	
 	public int GetPowerUpPerCentChance() {
 		return PlayerPrefs.GetInt(powerUpPerCentChance);
 	}
@@ -81,7 +78,7 @@ public class ConfigPlayerPrefs : MonoBehaviour {
 	}
 	
 	public float GetShockProjectileSpeed() {
-		return (float) PlayerPrefs.GetInt(shockProjectileSpeed);
+		return PlayerPrefs.GetInt(shockProjectileSpeed);
 	}
 	
 	public float GetShockShootMinRate() {

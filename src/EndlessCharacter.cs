@@ -226,7 +226,7 @@ public class EndlessCharacter : MonoBehaviour
 					transform.DOScale(0,0);
 
 					for (int i = 0; i < nrOfParticles; i++) {
-						GameObject part = Instantiate (particle, transform.position, transform.rotation) as GameObject;
+						GameObject part = Instantiate (particle, transform.position, transform.rotation);
 						part.GetComponent<Particle>().Pushed();
 					}
 					
@@ -262,10 +262,10 @@ public class EndlessCharacter : MonoBehaviour
 
 					for (int i = 0; i < nrOfParticles; i++) {
 						if (other.GetComponent<ShockProjectile>().isRight()) {
-							GameObject part = Instantiate (particle, transform.position, transform.rotation) as GameObject;
+							GameObject part = Instantiate (particle, transform.position, transform.rotation);
 							part.GetComponent<Particle> ().Pushed (true);
 						} else {
-							GameObject part = Instantiate (particle, transform.position, transform.rotation) as GameObject;
+							GameObject part = Instantiate (particle, transform.position, transform.rotation);
 							part.GetComponent<Particle> ().Pushed (false);
 						}
 					}

@@ -158,7 +158,7 @@ public class EndlessSpawnManager : MonoBehaviour {
 		else line = freeLineLeft;
 		// Position uses spawned before the increment, so the line with index n sits at
 		// (n-1)*offset; e.g. offset 2 puts index 3 at y 4.
-		GameObject theLine = Instantiate(line, new Vector3(0, spawned * offset, 0), transform.rotation) as GameObject;
+		GameObject theLine = Instantiate(line, new Vector3(0, spawned * offset, 0), transform.rotation);
 		theLine.transform.SetParent(transform);
 		theLine.GetComponent<Line>().index = ++spawned;
 		return theLine;
@@ -167,7 +167,7 @@ public class EndlessSpawnManager : MonoBehaviour {
 	private GameObject SpawnObstacleLine() {
 		if (isRight) line = obstacleLineRight;
 		else line = obstacleLineLeft;
-		GameObject theLine = Instantiate(line, new Vector3(0, spawned * offset, 0), transform.rotation) as GameObject;
+		GameObject theLine = Instantiate(line, new Vector3(0, spawned * offset, 0), transform.rotation);
 		theLine.transform.SetParent(transform);
 		theLine.GetComponent<Line>().index = ++spawned;
 		return theLine;
@@ -176,7 +176,7 @@ public class EndlessSpawnManager : MonoBehaviour {
 	private GameObject SpawnGapLine() {
 		if (isRight) line = gapLineRight;
 		else line = gapLineLeft;
-		GameObject theLine = Instantiate(line, new Vector3(0, spawned * offset, 0), transform.rotation) as GameObject;
+		GameObject theLine = Instantiate(line, new Vector3(0, spawned * offset, 0), transform.rotation);
 		theLine.transform.SetParent(transform);
 		// Gap prefabs keep the Line component on a child, unlike the other lines.
 		theLine.GetComponentInChildren<Line>().index = ++spawned;

@@ -32,7 +32,7 @@ public class Shielded : MonoBehaviour
 		}
 
 		for (int i = 0; i < nrOfParticles; i++) {
-			GameObject part = Instantiate (particle, pos, transform.rotation) as GameObject;
+			GameObject part = Instantiate (particle, pos, transform.rotation);
 			part.GetComponent<Particle> ().Pushed (isRight);
 		}
 		gameObject.SetActive (false);

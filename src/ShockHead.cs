@@ -47,7 +47,7 @@ public class ShockHead : MonoBehaviour
 		{
 			GetComponent<AudioSource> ().Play ();
 		}
-		GameObject instanceProjectile = Instantiate (projectile, transform.position, transform.rotation) as GameObject;
+		GameObject instanceProjectile = Instantiate (projectile, transform.position, transform.rotation);
 		instanceProjectile.GetComponent <ShockProjectile> ().SetIsRight (isRight);
 		instanceProjectile.transform.SetParent (transform);
 	}

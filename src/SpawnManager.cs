@@ -62,7 +62,7 @@ public class SpawnManager : MonoBehaviour {
 		// Every spawned line pre-decrements this; the start line takes level + 5.
 		toBeSpawnedInTotal = level + 6;
 
-		GameObject startLine = Instantiate (lineStart, new Vector3 (0, lineStartOffset, 0), transform.rotation) as GameObject;
+		GameObject startLine = Instantiate (lineStart, new Vector3 (0, lineStartOffset, 0), transform.rotation);
 		spawned++;
 
 		startLine.GetComponent<Line> ().index = --toBeSpawnedInTotal;
@@ -250,7 +250,7 @@ public class SpawnManager : MonoBehaviour {
 		}
 		// spawned starts at -1, so the start line brings it to 0 and the first regular line sits
 		// at y = 0.
-		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation) as GameObject;
+		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
 		y.transform.SetParent (this.transform);
 		spawned++;
 
@@ -266,7 +266,7 @@ public class SpawnManager : MonoBehaviour {
 			line = obstacleLineLeft;
 		}
 
-		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation) as GameObject;
+		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
 		y.transform.SetParent (this.transform);
 		spawned++;
 
@@ -281,7 +281,7 @@ public class SpawnManager : MonoBehaviour {
 		} else {
 			line = gapLineLeft;
 		}
-		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation) as GameObject;
+		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
 		y.transform.SetParent (this.transform);
 		spawned++;
 
@@ -300,7 +300,7 @@ public class SpawnManager : MonoBehaviour {
 		}
 
 		// Uses the prefab's own rotation and sits endLineOffset above the normal spacing.
-		GameObject last = Instantiate (line, new Vector3 (0, ((spawned) * offset) + endLineOffset, 0), line.transform.rotation) as GameObject;
+		GameObject last = Instantiate (line, new Vector3 (0, ((spawned) * offset) + endLineOffset, 0), line.transform.rotation);
 		last.transform.SetParent (this.transform);
 		spawned++;
 
