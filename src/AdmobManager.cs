@@ -11,7 +11,7 @@ public class AdmobManager : MonoBehaviour {
 	private string interstitialAdUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 	private string bannerAdUnitId = "YOUR_BANNER_AD_UNIT_ID";
 	
-	private int i = 0;
+	private int interstitialCalls = 0;
 	
 	void Start() {
 		manager = GameObject.Find("GameManager").GetComponent<GameManager>();
@@ -35,11 +35,11 @@ public class AdmobManager : MonoBehaviour {
 	
 	public void ShowInterstitial() {
 		if (!manager.GetUserPlayerPrefs().isNoAdsEnabled()) {
-			i++;
+			interstitialCalls++;
 			// Counts calls; players with an arcade best above 10 see an ad every second call,
 			// others every third. The counter resets only when an ad was ready, so a missing ad
 			// shows on the next call.
-			if ((manager.GetUserPlayerPrefs().GetArcadeHighscore() > 10 && i >= 2) || i >= 3) {
+			if ((manager.GetUserPlayerPrefs().GetArcadeHighscore() > 10 && interstitialCalls >= 2) || interstitialCalls >= 3) {
 				if (interstitial.IsLoaded()) {
 				    interstitial.Show();
 					// An interstitial shows once, so it is replaced and a new one loaded with the
@@ -48,7 +48,7 @@ public class AdmobManager : MonoBehaviour {
 					interstitial = null;
 				    interstitial = new InterstitialAd(interstitialAdUnitId);
 					interstitial.LoadAd(request);
-					i = 0;
+					interstitialCalls = 0;
 				}
 			}
 		}

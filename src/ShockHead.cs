@@ -7,9 +7,9 @@ public class ShockHead : MonoBehaviour
 	private GameManager manager;
 	private ConfigPlayerPrefs configPrefs;
 	public Sprite[] sprites;
-	private int i;
+	private int flashes;
 	private float shootRate;
-	private int j = 1;
+	private int tick = 1;
 
 	void Start () 
 	{
@@ -22,23 +22,23 @@ public class ShockHead : MonoBehaviour
 
 	void FlashAndShoot ()
 	{
-		if (j >= 10 && j <= 15) 
+		if (tick >= 10 && tick <= 15) 
 		{
 			Flash ();
 		} 
-		else if (j == 16) 
+		else if (tick == 16) 
 		{
 			Shoot ();
 			// Set to 0 because the increment below brings it back to 1, its starting value.
-			j = 0;
+			tick = 0;
 		}
-		j++;
+		tick++;
 	}
 
 	void Flash () 
 	{
 		// Six flips per cycle leave the starting sprite showing.
-		GetComponent <SpriteRenderer> ().sprite = sprites [++i % 2];
+		GetComponent <SpriteRenderer> ().sprite = sprites [++flashes % 2];
 	}
 
 	void Shoot () 

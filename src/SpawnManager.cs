@@ -250,13 +250,13 @@ public class SpawnManager : MonoBehaviour {
 		}
 		// spawned starts at -1, so the start line brings it to 0 and the first regular line sits
 		// at y = 0.
-		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
-		y.transform.SetParent (this.transform);
+		GameObject theLine = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
+		theLine.transform.SetParent (this.transform);
 		spawned++;
 
-		y.GetComponent<Line> ().index = --toBeSpawnedInTotal;
+		theLine.GetComponent<Line> ().index = --toBeSpawnedInTotal;
 
-		return y;
+		return theLine;
 	}
 
 	private GameObject SpawnObstacleLine() {
@@ -266,13 +266,13 @@ public class SpawnManager : MonoBehaviour {
 			line = obstacleLineLeft;
 		}
 
-		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
-		y.transform.SetParent (this.transform);
+		GameObject theLine = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
+		theLine.transform.SetParent (this.transform);
 		spawned++;
 
-		y.GetComponent<Line> ().index = --toBeSpawnedInTotal;
+		theLine.GetComponent<Line> ().index = --toBeSpawnedInTotal;
 
-		return y;
+		return theLine;
 	}
 
 	private GameObject SpawnGapLine() {
@@ -281,14 +281,14 @@ public class SpawnManager : MonoBehaviour {
 		} else {
 			line = gapLineLeft;
 		}
-		GameObject y = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
-		y.transform.SetParent (this.transform);
+		GameObject theLine = Instantiate (line, new Vector3 (0, spawned * offset, 0), transform.rotation);
+		theLine.transform.SetParent (this.transform);
 		spawned++;
 
 		// Gap prefabs carry Line on a child.
-		y.GetComponentInChildren<Line> ().index = --toBeSpawnedInTotal;
+		theLine.GetComponentInChildren<Line> ().index = --toBeSpawnedInTotal;
 
-		return y;
+		return theLine;
 	}
 
 	private void SpawnEndLine() {
